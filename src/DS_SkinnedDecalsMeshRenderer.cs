@@ -1,0 +1,8 @@
+using UnityEngine;
+
+	/// <summary>
+	/// Adds nothing; all behaviour comes from the library skinned mesh renderer.
+	/// </summary>
+	public class DS_SkinnedDecalsMeshRenderer : Edelweiss.DecalSystem.SkinnedDecalsMeshRenderer
+	{
+	}
