@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene 4, Buggy Drift.
+/// </summary>
+public static class BuggyDriftScene
+{
+    public static void Build()
+    {
+    }
+}

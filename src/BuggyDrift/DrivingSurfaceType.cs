@@ -1,0 +1,13 @@
+namespace BuggyDrift
+{
+    public enum DrivingSurfaceType
+    {
+        Road,
+        Dirt,
+        Grass,
+        Ice,
+        Gravel,
+        FinishLine,
+        Water
+    }
+}

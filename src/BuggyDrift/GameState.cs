@@ -1,0 +1,8 @@
+namespace BuggyDrift
+{
+    public enum GameState
+    {
+        Menu,
+        Play
+    }
+}

@@ -1,0 +1,30 @@
+namespace BuggyDrift
+{
+    public enum ObstacleType
+    {
+        Cones,
+        WaterBarrel,
+        Tires,
+        SpeedBoost,
+        OilPatch,
+        Bumper,
+        CoinGold,
+        CoinSilver,
+        Explosive,
+        Spikes,
+        MovingBumper,
+        FallingRoad,
+        Rocket,
+        Shocker,
+        SnowChains,
+        SnowSpikes,
+        Shield,
+        FloatingWheels,
+        WaterMine,
+        RoadRazor,
+        WhirlPool,
+        Mine,
+        Teleport,
+        Laser
+    }
+}

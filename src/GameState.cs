@@ -1,0 +1,8 @@
+/// <summary>
+/// States of the split game, set by GameControl.
+/// </summary>
+public enum GameState {
+	Menu,
+	Playing,
+	GameOver
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// States of the highway racer, set by HEGameController.
+/// </summary>
+public enum HEGameState
+{
+    Menu,
+    Play
+}

@@ -1,0 +1,6 @@
+// Stand-in for UnityEngine.Events.UnityAction (Unity engine).
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.MeshRenderer (Unity engine).
+
+namespace UnityEngine
+{
+    public class MeshRenderer : Renderer
+    {
+    }
+}
