@@ -199,6 +199,7 @@ public class GameControl : MonoBehaviour {
 			currentLevelInt ++;
 			PlayerPrefs.SetInt ("CompletedLevel", currentLevelInt);
 			SetupLevel ();
+			DrawScore();
 		}
 	}
 		
