@@ -162,31 +162,37 @@ public class HEGameController : MonoBehaviour
             // The overshoot carries into the next piece so no time is lost: -0.05 becomes 2.95.
             pathCompletionTime = pc.minSpeed + pathCompletionTime;
             CreatePathAhead();
-            // Enemies still on the piece about to be dropped jump to the newest piece. This keeps
-            // any enemy from holding a removed path.
+            // Enemies still on the piece about to be dropped jump to the start of the newest piece.
+            // This keeps any enemy from holding a removed path or running past the last one.
             if (enemy1.path == paths[0])
             {
                 enemy1.path = paths[paths.Count - 1];
+                enemy1.pathCompletionTime = enemy1.currentSpeed;
             }
             if (enemy2.path == paths[0])
             {
                 enemy2.path = paths[paths.Count - 1];
+                enemy2.pathCompletionTime = enemy2.currentSpeed;
             }
             if (enemy3.path == paths[0])
             {
                 enemy3.path = paths[paths.Count - 1];
+                enemy3.pathCompletionTime = enemy3.currentSpeed;
             }
             if (enemy4.path == paths[0])
             {
                 enemy4.path = paths[paths.Count - 1];
+                enemy4.pathCompletionTime = enemy4.currentSpeed;
             }
             if (enemy5.path == paths[0])
             {
                 enemy5.path = paths[paths.Count - 1];
+                enemy5.pathCompletionTime = enemy5.currentSpeed;
             }
             if (enemy6.path == paths[0])
             {
                 enemy6.path = paths[paths.Count - 1];
+                enemy6.pathCompletionTime = enemy6.currentSpeed;
             }
             // Removal comes after the enemy checks. The player's next piece then shifts into
             // paths[1].
