@@ -41,4 +41,11 @@ public class wsPlatformCharacter : MonoBehaviour
         if (contacts > 0) contacts--;
         animState = contacts > 0 ? AnimState.Grounded : AnimState.Falling;
     }
+
+    // A deactivated character's contacts end without OnCollisionExit reaching it.
+    void OnDisable()
+    {
+        contacts = 0;
+        animState = AnimState.Falling;
+    }
 }
