@@ -119,19 +119,7 @@ namespace UnityEngine
                 foreach (Rigidbody rb in Live<Rigidbody>())
                     if (rb.velocity != Vector3.zero) rb.transform.position += rb.velocity * Time.deltaTime;
                 foreach (Contact c in contacts.ToList())
-                {
-                    if (!contacts.Contains(c)) continue;
-                    if (c.trigger)
-                    {
-                        SendTrigger(c.a, c.b, "OnTriggerStay");
-                        SendTrigger(c.b, c.a, "OnTriggerStay");
-                    }
-                    else
-                    {
-                        SendCollision(c.a, c.b, "OnCollisionStay", c.speed);
-                        SendCollision(c.b, c.a, "OnCollisionStay", c.speed);
-                    }
-                }
+                    if (contacts.Contains(c)) Notify(c, "Stay");
             }
             Broadcast("Update");
             foreach (Coroutine co in routines.ToList())
@@ -181,9 +169,9 @@ namespace UnityEngine
         public static void BeginCollision(GameObject a, GameObject b, float speed = 0)
         {
             if (!CanTouch(a) || !CanTouch(b)) return;
-            contacts.Add(new Contact { a = a, b = b, speed = speed });
-            SendCollision(a, b, "OnCollisionEnter", speed);
-            SendCollision(b, a, "OnCollisionEnter", speed);
+            var c = new Contact { a = a, b = b, speed = speed };
+            contacts.Add(c);
+            Notify(c, "Enter");
         }
 
         public static void EndCollision(GameObject a, GameObject b) => End(a, b, false);
@@ -191,9 +179,9 @@ namespace UnityEngine
         public static void BeginTrigger(GameObject a, GameObject b)
         {
             if (!CanTouch(a) || !CanTouch(b)) return;
-            contacts.Add(new Contact { a = a, b = b, trigger = true });
-            SendTrigger(a, b, "OnTriggerEnter");
-            SendTrigger(b, a, "OnTriggerEnter");
+            var c = new Contact { a = a, b = b, trigger = true };
+            contacts.Add(c);
+            Notify(c, "Enter");
         }
 
         public static void EndTrigger(GameObject a, GameObject b) => End(a, b, true);
@@ -214,20 +202,20 @@ namespace UnityEngine
             var c = contacts.FirstOrDefault(x => x.trigger == trigger && (x.a == a && x.b == b || x.a == b && x.b == a));
             if (c == null) return;
             contacts.Remove(c);
-            SendEnd(c);
+            Notify(c, "Exit");
         }
 
-        static void SendEnd(Contact c)
+        static void Notify(Contact c, string phase)
         {
             if (c.trigger)
             {
-                SendTrigger(c.a, c.b, "OnTriggerExit");
-                SendTrigger(c.b, c.a, "OnTriggerExit");
+                SendTrigger(c.a, c.b, "OnTrigger" + phase);
+                SendTrigger(c.b, c.a, "OnTrigger" + phase);
             }
             else
             {
-                SendCollision(c.a, c.b, "OnCollisionExit", c.speed);
-                SendCollision(c.b, c.a, "OnCollisionExit", c.speed);
+                SendCollision(c.a, c.b, "OnCollision" + phase, c.speed);
+                SendCollision(c.b, c.a, "OnCollision" + phase, c.speed);
             }
         }
 
@@ -237,7 +225,7 @@ namespace UnityEngine
                 if (!c.a.Alive || !c.b.Alive || !c.a.activeInHierarchy || !c.b.activeInHierarchy)
                 {
                     contacts.Remove(c);
-                    SendEnd(c);
+                    Notify(c, "Exit");
                 }
         }
 
