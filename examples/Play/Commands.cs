@@ -50,7 +50,11 @@ public static class Commands
     {
         switch (w[0])
         {
-            case "load": EngineHost.LoadScene(int.Parse(w[1])); break;
+            case "load":
+                // The scene's first frame runs its Start calls before a player can touch anything.
+                EngineHost.LoadScene(int.Parse(w[1]));
+                EngineHost.Frame();
+                break;
             case "wait": EngineHost.Run(F(w[1])); break;
             case "key": EngineHost.SetKey(w[1], w[2] == "down"); break;
             case "button":

@@ -11,6 +11,7 @@ public static class Program
     public static void Main(string[] args)
     {
         Scenes.Boot();
+        UnityEngine.EngineHost.Frame();
         var lines = args.Length > 0 ? args.SelectMany(File.ReadLines) : ReadInput();
         foreach (string line in lines) Commands.Execute(line);
     }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.AudioSource (Unity engine): nothing is heard; each sound started prints
-// `sound NAME` (the clip's name, else the object's). A source paused and played again within one
-// frame keeps playing and prints nothing.
+// `sound NAME` (the clip's name, else the object's). A source paused and played again by the scripts
+// within one frame keeps playing and prints nothing.
 
 namespace UnityEngine
 {
@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public void Play()
         {
-            bool continuing = pausedFrame == Time.frameCount;
+            bool continuing = pausedFrame == Time.frameCount && EngineHost.inFrame;
             pausedFrame = -1;
             playing = true;
             if (!continuing) EngineHost.Print("sound " + (clip != null ? clip.name : name));
@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public void Pause()
         {
-            if (playing) pausedFrame = Time.frameCount;
+            if (playing && EngineHost.inFrame) pausedFrame = Time.frameCount;
             playing = false;
         }
 

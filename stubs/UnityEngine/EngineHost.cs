@@ -29,6 +29,7 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static List<GameObject> built;
         internal static int pendingLoad = -1;
+        internal static bool inFrame;
 
         /// <summary>Every line printed since the last Reset: what a player would see or hear.</summary>
         public static readonly List<string> Printed = new List<string>();
@@ -101,6 +102,19 @@ namespace UnityEngine
         }
 
         public static void Frame()
+        {
+            inFrame = true;
+            try
+            {
+                RunFrame();
+            }
+            finally
+            {
+                inFrame = false;
+            }
+        }
+
+        static void RunFrame()
         {
             Time.BeginFrame();
             foreach (MonoBehaviour mb in pendingStarts.ToList())
@@ -274,7 +288,7 @@ namespace UnityEngine
         internal static GameObject Find(string path, bool inactiveToo)
         {
             string[] parts = path.Split(new[] { '/' }, 2);
-            var pool = inactiveToo ? objects.Where(g => !g.destroyed).OrderBy(g => IsLive(g) ? 0 : 1).ToList() : LiveObjects();
+            var pool = LiveObjects();
             foreach (GameObject go in pool)
             {
                 if (go.name != parts[0]) continue;
@@ -284,7 +298,7 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Finds an object by path as GameObject.Find does, inactive objects and prefabs too.</summary>
+        /// <summary>Finds a scene object by path as GameObject.Find does, inactive objects too.</summary>
         public static GameObject FindAny(string path) => Find(path, true);
 
         // ---- life cycle ----
@@ -450,7 +464,7 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized) f.SetValue(to, Remap(f.GetValue(from), map));
+                    if (!f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
         static object Remap(object v, Dictionary<object, object> map)
