@@ -26,11 +26,8 @@ namespace UnityEngine
         internal override bool Alive => !destroyed && owner != null && owner.Alive;
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-        public bool CompareTag(string t) => owner.tag == t;
-        public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
 
         /// <summary>Called by the engine when the component wakes (its Awake time).</summary>
         internal virtual void OnWake() { }

@@ -364,8 +364,6 @@ namespace UnityEngine
             else if (b is MonoBehaviour mb && mb.awoken) Call(mb, "OnDisable");
         }
 
-        internal static void ParentChanged(GameObject go) { }
-
         internal static void MakeRect(GameObject go)
         {
             Transform old = go.transform;
@@ -529,8 +527,6 @@ namespace UnityEngine
             Advance(co);
             return co;
         }
-
-        internal static void StopRoutines(MonoBehaviour owner) => routines.RemoveAll(c => c.owner == owner);
 
         static void Advance(Coroutine co)
         {

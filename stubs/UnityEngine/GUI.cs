@@ -45,11 +45,7 @@ namespace UnityEngine
             return true;
         }
 
-        public static bool Button(Rect position, string text) => Button(position, text, null);
-
         public static void Label(Rect position, string text, GUIStyle style) => drawing.Add(text);
-
-        public static void Label(Rect position, string text) => Label(position, text, null);
 
         public static void DrawTexture(Rect position, Texture image) { }
     }

@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -80,8 +78,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && c.Alive);
-
         public T[] GetComponents<T>() => components.Where(c => c.Alive).OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>()
@@ -106,8 +102,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public void SendMessage(string methodName, object value = null)
         {

@@ -10,7 +10,5 @@ namespace UnityEngine
             StartCoroutine((IEnumerator)EngineHost.Method(GetType(), methodName, 0).Invoke(this, null));
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine);
-
-        public void StopAllCoroutines() => EngineHost.StopRoutines(this);
     }
 }

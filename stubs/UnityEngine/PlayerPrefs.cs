@@ -16,6 +16,5 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => values[key] = value;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) => values[key] = value;
-        public static void Save() { }
     }
 }

@@ -38,7 +38,6 @@ namespace UnityEngine
                 position = pos;
                 rotation = rot;
             }
-            EngineHost.ParentChanged(gameObject);
         }
 
         Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
@@ -79,8 +78,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
 
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-
         public void Translate(Vector3 v) => position += rotation * v;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
@@ -92,8 +89,6 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-
-        public void LookAt(Vector3 target) => rotation = Quaternion.LookRotation(target - position, Vector3.up);
 
         public Transform Find(string path)
         {
