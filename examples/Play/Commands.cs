@@ -19,9 +19,10 @@ public static class Commands
 
     public static void Execute(string line)
     {
-        string text = line.Trim();
-        if (text.Length == 0 || text.StartsWith("#")) return;
-        EngineHost.Print("> " + text);
+        // A # outside double quotes starts a comment.
+        string text = Regex.Match(line, "^(\"[^\"]*\"?|[^\"#])*").Value.Trim();
+        if (text.Length == 0) return;
+        EngineHost.Print("> " + line.Trim());
         List<string> w = Regex.Matches(text, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToList();
         try
         {
@@ -31,9 +32,10 @@ public static class Commands
         {
             EngineHost.Print("no object " + e.Message);
         }
-        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+        catch (Exception e)
         {
-            EngineHost.Print("cannot do that: " + e.Message);
+            if (e is TargetInvocationException t) e = t.InnerException;
+            EngineHost.Print("cannot do that: " + e.GetType().Name + ": " + e.Message);
         }
     }
 
@@ -106,10 +108,10 @@ public static class Commands
     static object Convert(string s, Type type)
     {
         if (type.IsEnum) return Enum.Parse(type, s);
-        if (type == typeof(Vector3))
+        if (type == typeof(Vector3) || type == typeof(Color))
         {
             float[] v = s.Split(',').Select(F).ToArray();
-            return new Vector3(v[0], v[1], v[2]);
+            return type == typeof(Color) ? new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1) : (object)new Vector3(v[0], v[1], v[2]);
         }
         return System.Convert.ChangeType(s, type, Inv);
     }
@@ -140,6 +142,7 @@ public static class Commands
     {
         if (v == null || v is UnityEngine.Object o && o == null) return "null";
         if (v is float f) return f.ToString("0.###", Inv);
+        if (v is Material m) return m.name + " " + m.color;
         if (v is Array a) return "[" + string.Join(", ", a.Cast<object>().Select(Describe)) + "]";
         return System.Convert.ToString(v, Inv);
     }

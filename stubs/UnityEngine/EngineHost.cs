@@ -6,7 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
+using System.Text.RegularExpressions;
 using UnityEngine.UI;
 
 namespace UnityEngine
@@ -117,16 +117,7 @@ namespace UnityEngine
         static void RunFrame()
         {
             Time.BeginFrame();
-            foreach (MonoBehaviour mb in pendingStarts.ToList())
-            {
-                if (!mb.Alive) pendingStarts.Remove(mb);
-                else if (mb.isActiveAndEnabled)
-                {
-                    pendingStarts.Remove(mb);
-                    mb.started = true;
-                    Call(mb, "Start");
-                }
-            }
+            StartPending();
             if (Time.timeScale > 0)
             {
                 Broadcast("FixedUpdate");
@@ -156,6 +147,21 @@ namespace UnityEngine
             if (pendingLoad >= 0) LoadScene(pendingLoad);
         }
 
+        /// <summary>Runs the Start calls of the behaviours made since the last frame.</summary>
+        static void StartPending()
+        {
+            foreach (MonoBehaviour mb in pendingStarts.ToList())
+            {
+                if (!mb.Alive) pendingStarts.Remove(mb);
+                else if (mb.isActiveAndEnabled)
+                {
+                    pendingStarts.Remove(mb);
+                    mb.started = true;
+                    Call(mb, "Start");
+                }
+            }
+        }
+
         // ---- input ----
 
         public static void SetKey(string key, bool down) => Input.SetKey(key, down);
@@ -172,6 +178,8 @@ namespace UnityEngine
         public static string Click(Button button)
         {
             if (!button.gameObject.activeInHierarchy) return "inactive";
+            for (Transform t = button.transform; t != null; t = t.parent)
+                if (t.localScale.x == 0 || t.localScale.y == 0) return "scaled to zero";
             if (!button.enabled) return "disabled";
             if (!button.interactable) return "not interactable";
             button.onClick.Invoke();
@@ -182,6 +190,7 @@ namespace UnityEngine
 
         public static void BeginCollision(GameObject a, GameObject b, float speed = 0)
         {
+            StartPending();
             if (!CanTouch(a) || !CanTouch(b)) return;
             var c = new Contact { a = a, b = b, speed = speed };
             contacts.Add(c);
@@ -192,6 +201,7 @@ namespace UnityEngine
 
         public static void BeginTrigger(GameObject a, GameObject b)
         {
+            StartPending();
             if (!CanTouch(a) || !CanTouch(b)) return;
             var c = new Contact { a = a, b = b, trigger = true };
             contacts.Add(c);
@@ -201,7 +211,11 @@ namespace UnityEngine
         public static void EndTrigger(GameObject a, GameObject b) => End(a, b, true);
 
         /// <summary>Wheel collider touches ground (null: nothing).</summary>
-        public static void SetWheelGround(WheelCollider wheel, Collider ground) => wheel.ground = ground;
+        public static void SetWheelGround(WheelCollider wheel, Collider ground)
+        {
+            StartPending();
+            wheel.ground = ground;
+        }
 
         static bool CanTouch(GameObject go)
         {
@@ -298,8 +312,21 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Finds a scene object by path as GameObject.Find does, inactive objects too.</summary>
-        public static GameObject FindAny(string path) => Find(path, true);
+        /// <summary>Finds a scene object by path as GameObject.Find does, inactive objects too; a part
+        /// ending in [N] names the Nth object of that name under its parent, counting from 1.</summary>
+        public static GameObject FindAny(string path)
+        {
+            List<Transform> at = null;
+            foreach (string part in path.Split('/'))
+            {
+                Match m = Regex.Match(part, @"^(.*)\[(\d+)\]$");
+                string name = m.Success ? m.Groups[1].Value : part;
+                int n = m.Success ? int.Parse(m.Groups[2].Value) : 0;
+                var groups = at == null ? new[] { LiveObjects().Select(g => g.transform) } : at.Select(t => t.children.AsEnumerable());
+                at = groups.SelectMany(g => g.Where(t => t.name == name).Skip(Math.Max(n - 1, 0)).Take(n > 0 ? 1 : int.MaxValue)).ToList();
+            }
+            return at.FirstOrDefault()?.gameObject;
+        }
 
         // ---- life cycle ----
 
@@ -509,7 +536,8 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                // As in Unity, a script's exception is logged and the frame plays on.
+                Print(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
             }
         }
 
