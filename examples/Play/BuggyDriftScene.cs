@@ -31,12 +31,9 @@ public static class BuggyDriftScene
         }
         gc.gameGUI = Kit.UI("gameGUI", null);
         Kit.Button("Pause", gc.gameGUI.transform, () => gc.TogglePause());
+        Kit.Button("Restart", gc.gameGUI.transform, () => gc.RestartLevel());
         gc.GameOverGUI = Kit.UI("GameOverGUI", null);
-        Transform over = gc.GameOverGUI.transform;
-        Kit.Button("Menu", over, () => gc.ShowMainMenu());
-        Kit.Button("Restart", over, () => gc.RestartLevel());
-        // After the last track, Next starts over at the first rather than reading past the list.
-        Kit.Button("Next", over, () => gc.BeginGame((gc.currentTrackInt + 1) % gc.tracks.Length));
+        Kit.Button("Menu", gc.GameOverGUI.transform, () => gc.ShowMainMenu());
 
         ItemReplacement items = Kit.Obj<ItemReplacement>("ItemReplacement");
         items.ExplosivePrefab = Kit.Prefab("BarrelModel");

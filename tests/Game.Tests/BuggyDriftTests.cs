@@ -48,7 +48,9 @@ public class BuggyDriftTests
         Assert.Equal(new Vector3(2, 12, -10), Camera.main.transform.position);
         Do("click gameGUI/Pause");
         Assert.Equal(0, Time.timeScale);
-        Do("click gameGUI/Pause", "FinishLine");
+        Do("click gameGUI/Pause", "place Car 5 0.5 50", "click gameGUI/Restart");
+        Assert.True(Said("event RestartDriftLevel2") && Pos == gc.currentTrack.transform.Find("StartPoint").position && gc.gameGUI.activeSelf);
+        Do("FinishLine");
         Assert.True(Time.timeScale == 1 && gc.GameOverGUI.activeSelf && Said("screen CompleteDriftLevel2", "event CompleteDriftLevel2"));
         Do("click GameOverGUI/Menu", "click " + Levels + "0", "FinishLine", "click GameOverGUI/Menu");
         Assert.True(On("Spikes/SpikesModel(Clone)") && Object.FindObjectsOfType<Skidmarks>().Length == 2);
