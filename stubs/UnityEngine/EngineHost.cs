@@ -188,25 +188,11 @@ namespace UnityEngine
 
         // ---- contacts ----
 
-        public static void BeginCollision(GameObject a, GameObject b, float speed = 0)
-        {
-            StartPending();
-            if (!CanTouch(a) || !CanTouch(b)) return;
-            var c = new Contact { a = a, b = b, speed = speed };
-            contacts.Add(c);
-            Notify(c, "Enter");
-        }
+        public static void BeginCollision(GameObject a, GameObject b, float speed = 0) => Begin(a, b, false, speed);
 
         public static void EndCollision(GameObject a, GameObject b) => End(a, b, false);
 
-        public static void BeginTrigger(GameObject a, GameObject b)
-        {
-            StartPending();
-            if (!CanTouch(a) || !CanTouch(b)) return;
-            var c = new Contact { a = a, b = b, trigger = true };
-            contacts.Add(c);
-            Notify(c, "Enter");
-        }
+        public static void BeginTrigger(GameObject a, GameObject b) => Begin(a, b, true, 0);
 
         public static void EndTrigger(GameObject a, GameObject b) => End(a, b, true);
 
@@ -223,6 +209,15 @@ namespace UnityEngine
             Collider c = go.GetComponent<Collider>();
             Collider2D c2 = go.GetComponent<Collider2D>();
             return (c == null || c.enabled) && (c2 == null || c2.enabled);
+        }
+
+        static void Begin(GameObject a, GameObject b, bool trigger, float speed)
+        {
+            StartPending();
+            if (!CanTouch(a) || !CanTouch(b)) return;
+            var c = new Contact { a = a, b = b, trigger = trigger, speed = speed };
+            contacts.Add(c);
+            Notify(c, "Enter");
         }
 
         static void End(GameObject a, GameObject b, bool trigger)
@@ -299,7 +294,7 @@ namespace UnityEngine
 
         static IEnumerable<T> Live<T>() => LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
 
-        internal static GameObject Find(string path, bool inactiveToo)
+        internal static GameObject Find(string path)
         {
             string[] parts = path.Split(new[] { '/' }, 2);
             var pool = LiveObjects();
@@ -307,7 +302,7 @@ namespace UnityEngine
             {
                 if (go.name != parts[0]) continue;
                 Transform t = parts.Length > 1 ? go.transform.Find(parts[1]) : go.transform;
-                if (t != null && (inactiveToo || t.gameObject.activeInHierarchy)) return t.gameObject;
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
             return null;
         }

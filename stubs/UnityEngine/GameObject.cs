@@ -112,7 +112,7 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Find(string path) => EngineHost.Find(path, false);
+        public static GameObject Find(string path) => EngineHost.Find(path);
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             EngineHost.LiveObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
