@@ -189,7 +189,8 @@ public class GameControl : MonoBehaviour {
 
 	/// <summary>
 	/// Called when an obstacle finishes its fall without being hit; when the count reaches the
-	/// level length the next level starts and its number is saved.
+	/// level length the next level starts and its number is saved, or after the last level the
+	/// game finishes on the level menu.
 	/// </summary>
 	void obstaclePassed(object obstacle) {
 		Destroy((GameObject)obstacle);
@@ -198,6 +199,13 @@ public class GameControl : MonoBehaviour {
 		if (obstaclesPassed == currentLevel.Length) {
 			currentLevelInt ++;
 			PlayerPrefs.SetInt ("CompletedLevel", currentLevelInt);
+			if (currentLevelInt == levels.Length) {
+				gameState = GameState.Menu;
+				GetComponent<AudioSource>().Pause();
+				mc.GameGUI.SetActive(false);
+				mc.ShowLevelMenu(true);
+				return;
+			}
 			SetupLevel ();
 			DrawScore();
 		}

@@ -56,7 +56,8 @@ public class MenuController : MonoBehaviour {
         MainGUI.SetActive(false);
         LevelMenuGUI.SetActive(true);
         GameOverGUI.SetActive(false);
-        currentLevel = PlayerPrefs.GetInt("CompletedLevel", 0);
+        // With every level completed, the last level stays the newest one open.
+        currentLevel = Mathf.Min(PlayerPrefs.GetInt("CompletedLevel", 0), gc.levels.Length - 1);
         // Sixteen levels per page, so the menu opens on the page of the next level: 20 completed
         // gives tab 1 (levels 17 to 32).
         currentLevelTab = Mathf.FloorToInt(currentLevel / 16f);

@@ -174,6 +174,17 @@ public class SplitTests
         Assert.Equal("Level 6", Text("GameGUI/LevelText"));
         Assert.Equal(gc.levels[5].Length.ToString(), Text("GameGUI/ScoreText"));
         Assert.Empty(GameObject.FindGameObjectsWithTag("Obstacle"));
+
+        // The last level finishes on the level menu, its level still the newest one open.
+        mc.PressedLevelButton(18);
+        EngineHost.Run(7f);
+        Assert.Equal(18, PlayerPrefs.GetInt("CompletedLevel"));
+        Assert.Equal(GameState.Menu, gc.gameState);
+        Assert.False(Find("GameGUI").activeSelf);
+        Assert.False(gc.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("17", Text("LevelMenuGUI/Grid/1/Text"));
+        Assert.False(Locked(2));
+        Assert.True(Locked(3));
     }
 
     [Fact]
