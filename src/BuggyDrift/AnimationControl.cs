@@ -128,7 +128,7 @@ namespace BuggyDrift
             driftRotation = Quaternion.Euler(new Vector3(0, Mathf.LerpAngle(
                                                 visualModel.localRotation.eulerAngles.y,
                                                 visualTurn,
-                                                (visualTurn == 0 ? 0.5f : 1f) * driftAngleSpeed * Time.deltaTime), Mathf.MoveTowardsAngle(visualModel.localRotation.z, rollZ, driftAngleSpeed * Time.deltaTime * 24)));
+                                                (visualTurn == 0 ? 0.5f : 1f) * driftAngleSpeed * Time.deltaTime), Mathf.MoveTowardsAngle(visualModel.localRotation.eulerAngles.z, rollZ, driftAngleSpeed * Time.deltaTime * 24)));
 
             visualModel.localRotation = driftRotation;
 

@@ -168,12 +168,12 @@ namespace BuggyDrift {
                             turboPS.Stop();
                         } else {
                             // Straitening up when no direction input is given
-                            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(transform.rotation.x, ac.visualModel.rotation.eulerAngles.y, 0), ac.driftAngleSpeed * Time.deltaTime);
+                            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(transform.rotation.eulerAngles.x, ac.visualModel.rotation.eulerAngles.y, 0), ac.driftAngleSpeed * Time.deltaTime);
                             turboPS.Stop();
                         }
 
-                        // Dampening roll & pitch rotation
-                        transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(transform.rotation.x, transform.rotation.eulerAngles.y, 0), rollDampener * Time.deltaTime);
+                        // Dampening roll rotation, keeping the pitch
+                        transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 0), rollDampener * Time.deltaTime);
 
                         // Speed changes by at most basicAccelerationPerSecond per second. From 0
                         // toward a road target of 15 at 5 per second it takes 3 seconds.
@@ -364,8 +364,7 @@ namespace BuggyDrift {
                     speedBoostTimer = speedBoostDuration;
                 }
                 if (col.collider.GetComponent<Obstacle>().obstacleType == ObstacleType.OilPatch) {
-                    // Uses waterDuration, not oilPatchDuration, for the oil timer.
-                    oilPatchTimer = waterDuration;
+                    oilPatchTimer = oilPatchDuration;
                     Destroy(col.collider.gameObject);
                     currentSpeed *= oilPatchSpeedMultiplier;
                 }
@@ -411,7 +410,7 @@ namespace BuggyDrift {
                     }
                 }
                 if (col.collider.GetComponent<Obstacle>().obstacleType == ObstacleType.MovingBumper) {
-                    rb.AddRelativeForce((transform.position - col.transform.position) * explosivePushPower);
+                    rb.AddForce((transform.position - col.transform.position) * explosivePushPower);
                     currentSpeed = 0F;
                     CrashCar();
                     gc.PlaySound("Barrel");
@@ -502,10 +501,8 @@ namespace BuggyDrift {
                 }
                 if (col.collider.GetComponent<DrivingSurface>().drivingSurfaceType == DrivingSurfaceType.Gravel) {
                     currentRoadSurface = DrivingSurfaceType.Gravel;
-                    // Gravel uses road values, so the gravel speed and turning fields are not
-                    // used.
-                    currentTurnSpeed = roadTurningAnglePerSecond;
-                    targetSpeed = roadSpeed;
+                    currentTurnSpeed = gravelTurningAnglePerSecond;
+                    targetSpeed = gravelSpeed;
                 }
                 if (col.collider.GetComponent<DrivingSurface>().drivingSurfaceType == DrivingSurfaceType.FinishLine) {
                     currentRoadSurface = DrivingSurfaceType.FinishLine;

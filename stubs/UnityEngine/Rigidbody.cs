@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public void AddForceAtPosition(Vector3 force, Vector3 position) => AddForce(force);
 
-        public void AddRelativeForce(Vector3 force) => AddForce(transform.rotation * force);
-
         public void AddExplosionForce(float force, Vector3 position, float radius)
         {
             Vector3 away = transform.position - position;

@@ -77,7 +77,7 @@ public class BuggyDriftTests
     public void EachSurfaceSetsSpeedAndSteering()
     {
         Drive();
-        foreach (var (surface, speed, turn) in new[] { ("Dirt", 10, 75), ("Grass", 10, 60), ("Ice", 11.5, 55), ("Gravel", 15, 90), ("Road", 15, 90) })
+        foreach (var (surface, speed, turn) in new[] { ("Dirt", 10, 75), ("Grass", 10, 60), ("Ice", 11.5, 55), ("Gravel", 11.5, 104), ("Road", 15, 90) })
         {
             Do(surface);
             Assert.Equal((speed, turn), Handling);
