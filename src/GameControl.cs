@@ -151,7 +151,7 @@ public class GameControl : MonoBehaviour {
 			// The extra obstacle goes to obstacleClear and does not add to the count; only the
 			// main one below reaches obstaclePassed.
 			Vector3 tmp2 = new Vector3 (3, 10, 0);
-			GameObject ins2 = Instantiate (tmp, tmp2, Quaternion.identity) as GameObject;
+			GameObject ins2 = Instantiate (tmp, tmp2, Quaternion.identity);
 			LeanTween.move (ins2, tmp2 + Vector3.down * 20, fallSpd).setOnComplete (obstacleClear).setOnCompleteParam (ins2);
 		} else if (side == 4) {
 
@@ -159,7 +159,7 @@ public class GameControl : MonoBehaviour {
 			tmp = ObstacleLeftPrefab;
 
 			Vector3 tmp2 = new Vector3 (0, 10, 0);
-			GameObject ins2 = Instantiate (tmp, tmp2, Quaternion.identity) as GameObject;
+			GameObject ins2 = Instantiate (tmp, tmp2, Quaternion.identity);
 			LeanTween.move (ins2, tmp2 + Vector3.down * 20, fallSpd).setOnComplete (obstacleClear).setOnCompleteParam (ins2);
 
 		} else if (side == 5) {
@@ -168,12 +168,12 @@ public class GameControl : MonoBehaviour {
 			tmp = ObstacleRightPrefab;
 
 			Vector3 tmp2 = new Vector3 (0, 10, 0);
-			GameObject ins2 = Instantiate (tmp, tmp2, Quaternion.identity) as GameObject;
+			GameObject ins2 = Instantiate (tmp, tmp2, Quaternion.identity);
 			LeanTween.move (ins2, tmp2 + Vector3.down * 20, fallSpd).setOnComplete (obstacleClear).setOnCompleteParam (ins2);
 		}
 
 
-		GameObject instantiated = Instantiate(tmp, spawnPos, Quaternion.identity) as GameObject;
+		GameObject instantiated = Instantiate(tmp, spawnPos, Quaternion.identity);
 		LeanTween.move (instantiated, spawnPos + Vector3.down * 20, fallSpd).setOnComplete (obstaclePassed).setOnCompleteParam (instantiated);
 
 		// The level banner hides once two obstacles of the level have passed.
@@ -223,7 +223,7 @@ public class GameControl : MonoBehaviour {
 		// Clears obstacles left over so they cannot count toward the new level.
 		CleanObstacles ();
 		// Fades the background from its current colour over 2 seconds.
-		LeanTween.value (Camera.main.gameObject, (Action<Color>)changeBGColor , Camera.main.backgroundColor, bgColors [currentLevelInt%bgColors.Length], 2);
+		LeanTween.value (Camera.main.gameObject, changeBGColor , Camera.main.backgroundColor, bgColors [currentLevelInt%bgColors.Length], 2);
 		mc.GameGUI.transform.Find ("LevelText").GetComponent<Text>().text = "Level " + (currentLevelInt + 1);
 		mc.GameGUI.transform.Find("LevelText").gameObject.SetActive(true);
 		obstaclesPassed = 0;

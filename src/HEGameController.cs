@@ -46,7 +46,7 @@ public class HEGameController : MonoBehaviour
         // markers from a piece already removed.
         for (int i = 0; i < 300; i++)
         {
-            GameObject go = (GameObject)Instantiate(RoadMarkerPrefab, Vector3.down * 1000.0f, Quaternion.identity);
+            GameObject go = Instantiate(RoadMarkerPrefab, Vector3.down * 1000.0f, Quaternion.identity);
             roadMarkers.Add(go.transform);
         }
 
@@ -259,7 +259,7 @@ public class HEGameController : MonoBehaviour
             }
             else
             {
-                p1.place(roadMarkers[roadMarkerCounter], (float)(i + 1) / (float)roadMarkersPerPath, Vector3.up);
+                p1.place(roadMarkers[roadMarkerCounter], (float)(i + 1) / roadMarkersPerPath, Vector3.up);
             }
             roadMarkers[roadMarkerCounter].Translate(Vector3.right * 4.5f + Vector3.up * Random.Range(-0.1f, 0.1f));
             roadMarkerCounter++;
@@ -276,7 +276,7 @@ public class HEGameController : MonoBehaviour
             }
             else
             {
-                p1.place(roadMarkers[roadMarkerCounter], (float)(i + 1) / (float)roadMarkersPerPath, Vector3.up);
+                p1.place(roadMarkers[roadMarkerCounter], (float)(i + 1) / roadMarkersPerPath, Vector3.up);
             }
             roadMarkers[roadMarkerCounter].Translate(Vector3.left * 4.5f + Vector3.up * Random.Range(-0.1f, 0.1f));
             roadMarkerCounter++;
@@ -294,7 +294,7 @@ public class HEGameController : MonoBehaviour
             float coinOffset = Random.Range(-3.0f, 3.0f);
             for (int i = 0; i < 15; i++)
             {
-                GameObject coin = (GameObject)Instantiate(CoinPrefab, Vector3.zero, Quaternion.identity);
+                GameObject coin = Instantiate(CoinPrefab, Vector3.zero, Quaternion.identity);
                 p1.place(coin.transform, (i + 1) / 16.0f, Vector3.up);
                 coin.transform.Translate(Vector3.right * coinOffset);
                 // A piece stays listed for four swaps, which is 12 s at cruise, so 20 s outlives

@@ -46,7 +46,7 @@ public class SFGameController : MonoBehaviour {
 		levelSelectContent.GetComponent<RectTransform>().sizeDelta = new Vector2(levels.Length*400, levelSelectContent.GetComponent<RectTransform>().sizeDelta.y);
 		int i = 0;
 		foreach(GameObject levelx in levels) {
-			GameObject newPanel = (GameObject)Instantiate(levelPanelPrefab, Vector3.zero, Quaternion.identity);
+			GameObject newPanel = Instantiate(levelPanelPrefab, Vector3.zero, Quaternion.identity);
 			newPanel.transform.parent = levelSelectContent.transform;
 			newPanel.GetComponent<RectTransform>().localScale = Vector3.one;
 			// Integer math spaces panels 400 apart across the content. With 5 levels:
@@ -251,7 +251,7 @@ public class SFGameController : MonoBehaviour {
 	{
 		Debug.Log ("End Game");
 		pc.gameObject.SetActive(false);
-		GameObject newEffect = (GameObject)Instantiate (deathEffectPrefab, pc.transform.position, pc.transform.rotation);
+		GameObject newEffect = Instantiate (deathEffectPrefab, pc.transform.position, pc.transform.rotation);
 		Destroy (newEffect, 3f);
 		PlaySound("Death");
 		// Leaving the playing state freezes the timer and player input during the 1.5 s death

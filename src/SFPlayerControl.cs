@@ -50,7 +50,7 @@ public class SFPlayerControl : MonoBehaviour {
 					smr.material = Color1Mat;
 				}
 
-				GameObject newEffect = (GameObject)Instantiate (SwapEffectPrefab, transform.position, transform.rotation);
+				GameObject newEffect = Instantiate (SwapEffectPrefab, transform.position, transform.rotation);
 				newEffect.transform.parent = transform;
 
 				Destroy (newEffect, 3f);

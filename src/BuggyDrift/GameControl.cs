@@ -92,13 +92,13 @@ namespace BuggyDrift
             //Remove old skidmarks
             if (SkidMarksLeft != null)
                 DestroyImmediate(SkidMarksLeft.gameObject);
-            SkidMarksLeft = (Instantiate(skidMarksPrefab, this.transform) as GameObject).GetComponent<Skidmarks>();
+            SkidMarksLeft = Instantiate(skidMarksPrefab, this.transform).GetComponent<Skidmarks>();
             // Raised 0.1 units so the marks sit above the road.
             SkidMarksLeft.transform.Translate(Vector3.up * .1f);
 
             if (SkidMarksRight != null)
                 DestroyImmediate(SkidMarksRight.gameObject);
-            SkidMarksRight = (Instantiate(skidMarksPrefab, this.transform) as GameObject).GetComponent<Skidmarks>();
+            SkidMarksRight = Instantiate(skidMarksPrefab, this.transform).GetComponent<Skidmarks>();
             SkidMarksRight.transform.Translate(Vector3.up * .1f);
 
             gameState = GameState.Play;
@@ -136,7 +136,7 @@ namespace BuggyDrift
                 DestroyImmediate(currentTrack);
             }
             // currentTrackInt must be a valid index into tracks.
-            currentTrack = Instantiate(tracks[currentTrackInt], this.transform) as GameObject;
+            currentTrack = Instantiate(tracks[currentTrackInt], this.transform);
             currentTrack.transform.localPosition = Vector3.zero;
 
             tc = currentTrack.GetComponent<TrackControl>();
