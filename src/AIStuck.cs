@@ -33,10 +33,9 @@ public class AIStuck : MonoBehaviour
     {
         // The Transform is read at reset time, so the car lands one unit above its current
         // position.
-        Transform resetPoint = wayPoints;
         GetComponent<Rigidbody>().velocity = Vector3.zero;
         GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
-        transform.position = resetPoint.position + Vector3.up;
+        transform.position = wayPoints.position + Vector3.up;
         GetComponent<UnityStandardAssets.Utility.ObjectResetter>().DelayedReset(0.1f);
     }
 }

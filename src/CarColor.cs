@@ -14,6 +14,6 @@ public class CarColor : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Set every frame so carColor edits show at once; only the first material is tinted.
-		carRenderer.transform.GetComponent<Renderer>().materials[0].color = carColor;
+		carRenderer.materials[0].color = carColor;
 	}
 }

@@ -52,7 +52,7 @@ public class CollisionDetect : MonoBehaviour
                     hits += 1;
 
                     GameObject pexplosion = Instantiate(ExplosionPrefab, wheelhit.point, Quaternion.identity);
-                    Destroy(pexplosion.gameObject, 1f);
+                    Destroy(pexplosion, 1f);
                     AudioSource.PlayClipAtPoint(gc.CrashSound, transform.position);
                     if (hits >= 3)
                     {
@@ -87,7 +87,7 @@ public class CollisionDetect : MonoBehaviour
                 Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
                 Vector3 position = contact.point;
                 GameObject explosion = Instantiate(ExplosionPrefab, position, rotation);
-                Destroy(explosion.gameObject, 1f);
+                Destroy(explosion, 1f);
                 AudioSource.PlayClipAtPoint(gc.CrashSound, transform.position);
                 if (hits >= 3)
                 {
@@ -109,7 +109,7 @@ public class CollisionDetect : MonoBehaviour
         {
             hits += 1;
             GameObject pexplosion = Instantiate(ExplosionPrefab,transform.position,transform.rotation);
-            Destroy(pexplosion.gameObject, 1f);
+            Destroy(pexplosion, 1f);
             AudioSource.PlayClipAtPoint(gc.CrashSound, transform.position);
             if (hits >= 3)
             {
@@ -136,7 +136,7 @@ public class CollisionDetect : MonoBehaviour
     void GameOver()
     {
         gc.recordTime = RecordTime();
-        GameObject Thisobject = Instantiate(Ragdoll, meterscript.gameObject.transform.position, meterscript.gameObject.transform.rotation);
+        GameObject Thisobject = Instantiate(Ragdoll, meterscript.transform.position, meterscript.transform.rotation);
         Destroy(Thisobject, 3f);
         gc.SetGameOver();
         meterscript.gameover = true;

@@ -9,8 +9,6 @@ using UnityEngine;
 		/// </summary>
 		protected override Edelweiss.DecalSystem.DecalsMeshRenderer AddDecalsMeshRendererComponentToGameObject(GameObject a_GameObject)
 		{
-			Edelweiss.DecalSystem.DecalsMeshRenderer r_DecalsMeshRenderer = a_GameObject.AddComponent<DS_DecalsMeshRenderer>();
-
-			return r_DecalsMeshRenderer;
+			return a_GameObject.AddComponent<DS_DecalsMeshRenderer>();
 		}
 	}

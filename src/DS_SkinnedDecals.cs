@@ -10,8 +10,6 @@ using UnityEngine;
 		/// </summary>
 		protected override Edelweiss.DecalSystem.SkinnedDecalsMeshRenderer AddSkinnedDecalsMeshRendererComponentToGameObject(GameObject a_GameObject)
 		{
-			Edelweiss.DecalSystem.SkinnedDecalsMeshRenderer r_SkinnedDecalsMeshRenderer = a_GameObject.AddComponent<DS_SkinnedDecalsMeshRenderer>();
-
-			return r_SkinnedDecalsMeshRenderer;
+			return a_GameObject.AddComponent<DS_SkinnedDecalsMeshRenderer>();
 		}
 	}

@@ -40,7 +40,7 @@ public class HEEnemyControl : MonoBehaviour
         {
             return;
         }
-        if (!(path == null))
+        if (path != null)
         {
             pathCompletionTime -= Time.deltaTime;
             if (pathCompletionTime <= 0)

@@ -70,7 +70,7 @@ public class HEPlayerControl : MonoBehaviour
 
             lives--;
 
-            GameObject expl = Instantiate(explosionPrefab, car.transform.position, Quaternion.identity);
+            GameObject expl = Instantiate(explosionPrefab, car.position, Quaternion.identity);
             Destroy(expl, 3.0f);
             // Parented so the explosion travels with the player.
             expl.transform.parent = this.transform;

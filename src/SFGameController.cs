@@ -166,7 +166,7 @@ public class SFGameController : MonoBehaviour {
 		if (gameState == SFGameState.playing)
 		{
 			runTimer += Time.deltaTime;
-			runTimerGUI.text = "" + runTimer.ToString("0.00");
+			runTimerGUI.text = runTimer.ToString("0.00");
 		}
 	}
 

@@ -145,8 +145,8 @@ namespace BuggyDrift
                 {
                     // Passing the last index back joins successive marks into one strip. The -1
                     // set below starts a new strip.
-                    lastSkidLeft = gc.SkidMarksLeft.AddSkidMark(skidMarksLeft.transform.position, Vector3.up, Mathf.Min(driftMagnitude / 30f, 1f), lastSkidLeft);
-                    lastSkidRight = gc.SkidMarksRight.AddSkidMark(skidMarksRight.transform.position, Vector3.up, Mathf.Min(driftMagnitude / 30f, 1f), lastSkidRight);
+                    lastSkidLeft = gc.SkidMarksLeft.AddSkidMark(skidMarksLeft.position, Vector3.up, Mathf.Min(driftMagnitude / 30f, 1f), lastSkidLeft);
+                    lastSkidRight = gc.SkidMarksRight.AddSkidMark(skidMarksRight.position, Vector3.up, Mathf.Min(driftMagnitude / 30f, 1f), lastSkidRight);
                     skidSound.volume = driftMagnitude / 90;
                 }
                 else

@@ -542,7 +542,7 @@ namespace BuggyDrift {
         /// Trigger handling has no game-state check, so it also runs after a crash or at the menu.
         /// </summary>
         void OnTriggerEnter(Collider col) {
-            if (col.GetComponent<Collider>().GetComponent<Obstacle>() != null) {
+            if (col.GetComponent<Obstacle>() != null) {
                 if (col.GetComponent<Obstacle>().obstacleType == ObstacleType.MovingBumper) {
                     LeanTween.move(col.gameObject, col.transform.position + col.transform.forward.normalized * 6, pushBumperMoveTime).setEaseInOutSine();
                     // Disabling the trigger makes each moving bumper slide only once.
@@ -552,7 +552,7 @@ namespace BuggyDrift {
                     gc.PlaySound("Mine");
                     // The isTweening check keeps a second entry from arming the same mine while
                     // its spin tween runs.
-                    if (!LeanTween.isTweening(col.GetComponent<Collider>().gameObject)) {
+                    if (!LeanTween.isTweening(col.gameObject)) {
                         LeanTween.delayedCall(mineTimer, () => {
                             // Random.Range with ints excludes the maximum, so this picks
                             // Explosive1 or Explosive2.
@@ -562,23 +562,23 @@ namespace BuggyDrift {
                             // The distance is checked when the mine goes off, not when it was
                             // triggered, so driving more than mineDistance away within mineTimer
                             // avoids the crash.
-                            if (Vector3.Distance(col.GetComponent<Collider>().transform.position, transform.position) < mineDistance && shieldTimer <= 0) {
+                            if (Vector3.Distance(col.transform.position, transform.position) < mineDistance && shieldTimer <= 0) {
                                 CrashCar();
                             }
-                            Destroy(col.GetComponent<Collider>().gameObject);
+                            Destroy(col.gameObject);
                         });
-                        LeanTween.rotateAround(col.GetComponent<Collider>().gameObject, Vector3.up, 360, mineTimer);
+                        LeanTween.rotateAround(col.gameObject, Vector3.up, 360, mineTimer);
                     }
                 }
                 if (col.GetComponent<Obstacle>().obstacleType == ObstacleType.SnowSpikes) {
                     gc.PlaySound("Mine");
-                    if (!LeanTween.isTweening(col.GetComponent<Collider>().gameObject)) {
+                    if (!LeanTween.isTweening(col.gameObject)) {
                         LeanTween.delayedCall(snowSpikeShootingDelay, () => {
                             gc.PlaySound("Missile");
                             col.GetComponentInParent<SnowSpikesControl>().ShootSpikes();
                             Destroy(col.GetComponentInParent<SnowSpikesControl>().gameObject);
                         });
-                        LeanTween.rotateAround(col.GetComponent<Collider>().gameObject, Vector3.up, 360, snowSpikeShootingDelay);
+                        LeanTween.rotateAround(col.gameObject, Vector3.up, 360, snowSpikeShootingDelay);
                     }
                 }
                 if  (col.GetComponent<Obstacle>().obstacleType == ObstacleType.Teleport) {
@@ -600,7 +600,7 @@ namespace BuggyDrift {
 
         // Pull towards whirlpool
         void OnTriggerStay(Collider col) {
-            if (col.GetComponent<Collider>().GetComponent<Obstacle>() != null) {
+            if (col.GetComponent<Obstacle>() != null) {
                 if (col.GetComponent<Obstacle>().obstacleType == ObstacleType.WhirlPool) {
                     // Moves the transform directly toward the whirlpool centre at
                     // whirlPoolPullSpeed units per second, bypassing physics.
