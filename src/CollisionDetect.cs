@@ -51,8 +51,8 @@ public class CollisionDetect : MonoBehaviour
                 {
                     hits += 1;
 
-                    GameObject pexplosion = Instantiate(ExplosionPrefab, wheelhit.point, Quaternion.identity);
-                    Destroy(pexplosion, 1f);
+                    GameObject explosion = Instantiate(ExplosionPrefab, wheelhit.point, Quaternion.identity);
+                    Destroy(explosion, 1f);
                     AudioSource.PlayClipAtPoint(gc.CrashSound, transform.position);
                     if (hits >= 3)
                     {
@@ -108,8 +108,8 @@ public class CollisionDetect : MonoBehaviour
         if (collided == false)
         {
             hits += 1;
-            GameObject pexplosion = Instantiate(ExplosionPrefab,transform.position,transform.rotation);
-            Destroy(pexplosion, 1f);
+            GameObject explosion = Instantiate(ExplosionPrefab,transform.position,transform.rotation);
+            Destroy(explosion, 1f);
             AudioSource.PlayClipAtPoint(gc.CrashSound, transform.position);
             if (hits >= 3)
             {
@@ -126,18 +126,18 @@ public class CollisionDetect : MonoBehaviour
     string RecordTime()
     {
         // Example: 125.678 seconds gives minutes 2, seconds 5, fraction 67, formatted "02:05:67".
-        float ttime = Time.timeSinceLevelLoad;
-        int minutes = (int)ttime / 60;
-        int seconds = (int)ttime % 60;
-        int fraction = (int)(ttime * 100) % 100;
+        float levelTime = Time.timeSinceLevelLoad;
+        int minutes = (int)levelTime / 60;
+        int seconds = (int)levelTime % 60;
+        int fraction = (int)(levelTime * 100) % 100;
         return string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, fraction);
     }
 
     void GameOver()
     {
         gc.recordTime = RecordTime();
-        GameObject Thisobject = Instantiate(Ragdoll, meterscript.transform.position, meterscript.transform.rotation);
-        Destroy(Thisobject, 3f);
+        GameObject ragdollInstance = Instantiate(Ragdoll, meterscript.transform.position, meterscript.transform.rotation);
+        Destroy(ragdollInstance, 3f);
         gc.SetGameOver();
         meterscript.gameover = true;
         if(GameObject.Find("Player Car"))

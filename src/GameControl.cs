@@ -130,51 +130,51 @@ public class GameControl : MonoBehaviour {
 
 
 		Vector3 spawnPos = new Vector3(0, 10, 0);
-		GameObject tmp = ObstacleMiddlePrefab;
+		GameObject obstaclePrefab = ObstacleMiddlePrefab;
 
 		// Fall time grows with the interval: an interval of 0.5 gives a 1.5 second drop of 20
 		// units.
-		float fallSpd = gameInterval * 3;
+		float fallTime = gameInterval * 3;
 		if (side == 1) {
 			spawnPos += Vector3.left * 3;
-			tmp = ObstacleLeftPrefab;
+			obstaclePrefab = ObstacleLeftPrefab;
 		}
 		else if (side == 2) {
 			spawnPos += Vector3.right * 3;
-			tmp = ObstacleRightPrefab;
+			obstaclePrefab = ObstacleRightPrefab;
 		}
 		else if (side == 3) {
 			
 			spawnPos += Vector3.left * 3;
-			tmp = ObstacleLeftPrefab;
+			obstaclePrefab = ObstacleLeftPrefab;
 
 			// The extra obstacle goes to obstacleClear and does not add to the count; only the
 			// main one below reaches obstaclePassed.
-			Vector3 tmp2 = new Vector3 (3, 10, 0);
-			GameObject ins2 = Instantiate (tmp, tmp2, Quaternion.identity);
-			LeanTween.move (ins2, tmp2 + Vector3.down * 20, fallSpd).setOnComplete (obstacleClear).setOnCompleteParam (ins2);
+			Vector3 secondSpawnPos = new Vector3 (3, 10, 0);
+			GameObject secondObstacle = Instantiate (obstaclePrefab, secondSpawnPos, Quaternion.identity);
+			LeanTween.move (secondObstacle, secondSpawnPos + Vector3.down * 20, fallTime).setOnComplete (obstacleClear).setOnCompleteParam (secondObstacle);
 		} else if (side == 4) {
 
 			spawnPos += Vector3.left * 3;
-			tmp = ObstacleLeftPrefab;
+			obstaclePrefab = ObstacleLeftPrefab;
 
-			Vector3 tmp2 = new Vector3 (0, 10, 0);
-			GameObject ins2 = Instantiate (tmp, tmp2, Quaternion.identity);
-			LeanTween.move (ins2, tmp2 + Vector3.down * 20, fallSpd).setOnComplete (obstacleClear).setOnCompleteParam (ins2);
+			Vector3 secondSpawnPos = new Vector3 (0, 10, 0);
+			GameObject secondObstacle = Instantiate (obstaclePrefab, secondSpawnPos, Quaternion.identity);
+			LeanTween.move (secondObstacle, secondSpawnPos + Vector3.down * 20, fallTime).setOnComplete (obstacleClear).setOnCompleteParam (secondObstacle);
 
 		} else if (side == 5) {
 
 			spawnPos += Vector3.right * 3;
-			tmp = ObstacleRightPrefab;
+			obstaclePrefab = ObstacleRightPrefab;
 
-			Vector3 tmp2 = new Vector3 (0, 10, 0);
-			GameObject ins2 = Instantiate (tmp, tmp2, Quaternion.identity);
-			LeanTween.move (ins2, tmp2 + Vector3.down * 20, fallSpd).setOnComplete (obstacleClear).setOnCompleteParam (ins2);
+			Vector3 secondSpawnPos = new Vector3 (0, 10, 0);
+			GameObject secondObstacle = Instantiate (obstaclePrefab, secondSpawnPos, Quaternion.identity);
+			LeanTween.move (secondObstacle, secondSpawnPos + Vector3.down * 20, fallTime).setOnComplete (obstacleClear).setOnCompleteParam (secondObstacle);
 		}
 
 
-		GameObject instantiated = Instantiate(tmp, spawnPos, Quaternion.identity);
-		LeanTween.move (instantiated, spawnPos + Vector3.down * 20, fallSpd).setOnComplete (obstaclePassed).setOnCompleteParam (instantiated);
+		GameObject instantiated = Instantiate(obstaclePrefab, spawnPos, Quaternion.identity);
+		LeanTween.move (instantiated, spawnPos + Vector3.down * 20, fallTime).setOnComplete (obstaclePassed).setOnCompleteParam (instantiated);
 
 		// The level banner hides once two obstacles of the level have passed.
 		if (obstaclesPassed == 2)

@@ -241,25 +241,25 @@ public class HEGameController : MonoBehaviour
 
     LTBezierPath AddAPath(Vector3 startPos, Quaternion startRot)
     {
-        Transform pt = pathTemplates[Random.Range(0, pathTemplates.Length)];
+        Transform template = pathTemplates[Random.Range(0, pathTemplates.Length)];
 
         // The template is moved to the join before its points are read, then dropped 1000 below
         // out of view.
-        pt.position = startPos;
-        pt.rotation = startRot;
-        LTBezierPath p1 = new LTBezierPath(pt.GetComponent<LeanTweenPath>().vec3);
-        pt.position += Vector3.down * 1000.0f;
+        template.position = startPos;
+        template.rotation = startRot;
+        LTBezierPath newPath = new LTBezierPath(template.GetComponent<LeanTweenPath>().vec3);
+        template.position += Vector3.down * 1000.0f;
         for (int i = 0; i < roadMarkersPerPath; i++)
         {
             // Each step lays one marker 4.5 right and one 4.5 left at (i+1)/30, with ±0.1 height
             // jitter. The last step uses 0.999 instead of 1, as CreatePathAhead does.
             if (i == roadMarkersPerPath - 1)
             {
-                p1.place(roadMarkers[roadMarkerCounter], 0.999f, Vector3.up);
+                newPath.place(roadMarkers[roadMarkerCounter], 0.999f, Vector3.up);
             }
             else
             {
-                p1.place(roadMarkers[roadMarkerCounter], (float)(i + 1) / roadMarkersPerPath, Vector3.up);
+                newPath.place(roadMarkers[roadMarkerCounter], (float)(i + 1) / roadMarkersPerPath, Vector3.up);
             }
             roadMarkers[roadMarkerCounter].Translate(Vector3.right * 4.5f + Vector3.up * Random.Range(-0.1f, 0.1f));
             roadMarkerCounter++;
@@ -272,11 +272,11 @@ public class HEGameController : MonoBehaviour
 
             if (i == roadMarkersPerPath - 1)
             {
-                p1.place(roadMarkers[roadMarkerCounter], 0.999f, Vector3.up);
+                newPath.place(roadMarkers[roadMarkerCounter], 0.999f, Vector3.up);
             }
             else
             {
-                p1.place(roadMarkers[roadMarkerCounter], (float)(i + 1) / roadMarkersPerPath, Vector3.up);
+                newPath.place(roadMarkers[roadMarkerCounter], (float)(i + 1) / roadMarkersPerPath, Vector3.up);
             }
             roadMarkers[roadMarkerCounter].Translate(Vector3.left * 4.5f + Vector3.up * Random.Range(-0.1f, 0.1f));
             roadMarkerCounter++;
@@ -295,7 +295,7 @@ public class HEGameController : MonoBehaviour
             for (int i = 0; i < 15; i++)
             {
                 GameObject coin = Instantiate(CoinPrefab, Vector3.zero, Quaternion.identity);
-                p1.place(coin.transform, (i + 1) / 16.0f, Vector3.up);
+                newPath.place(coin.transform, (i + 1) / 16.0f, Vector3.up);
                 coin.transform.Translate(Vector3.right * coinOffset);
                 // A piece stays listed for four swaps, which is 12 s at cruise, so 20 s outlives
                 // it.
@@ -303,7 +303,7 @@ public class HEGameController : MonoBehaviour
 
             }
         }
-        return p1;
+        return newPath;
     }
     public void PlaySound(string soundString)
     {

@@ -70,10 +70,10 @@ public class HEPlayerControl : MonoBehaviour
 
             lives--;
 
-            GameObject expl = Instantiate(explosionPrefab, car.position, Quaternion.identity);
-            Destroy(expl, 3.0f);
+            GameObject explosion = Instantiate(explosionPrefab, car.position, Quaternion.identity);
+            Destroy(explosion, 3.0f);
             // Parented so the explosion travels with the player.
-            expl.transform.parent = this.transform;
+            explosion.transform.parent = this.transform;
 
             DrawLives();
             // At zero lives the controller shows game over 2 s later.

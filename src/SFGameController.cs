@@ -45,7 +45,7 @@ public class SFGameController : MonoBehaviour {
 		// The scroll content is 400 wide per level panel, e.g. 5 levels give 2000.
 		levelSelectContent.GetComponent<RectTransform>().sizeDelta = new Vector2(levels.Length*400, levelSelectContent.GetComponent<RectTransform>().sizeDelta.y);
 		int i = 0;
-		foreach(GameObject levelx in levels) {
+		foreach(GameObject levelRoot in levels) {
 			GameObject newPanel = Instantiate(levelPanelPrefab, Vector3.zero, Quaternion.identity);
 			newPanel.transform.parent = levelSelectContent.transform;
 			newPanel.GetComponent<RectTransform>().localScale = Vector3.one;
@@ -55,9 +55,9 @@ public class SFGameController : MonoBehaviour {
 			newPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(380, 780);
 			// Copy the index so each listener keeps its own level. Capturing i directly would give
 			// every button the final loop value.
-			int newInt = i+1;
-			newPanel.transform.Find("Play").GetComponent<Button>().onClick.AddListener(() => {PlayGame(newInt);});
-			newPanel.transform.Find("Replay").GetComponent<Button>().onClick.AddListener(() => {PlayGame(newInt);});
+			int levelNumber = i+1;
+			newPanel.transform.Find("Play").GetComponent<Button>().onClick.AddListener(() => {PlayGame(levelNumber);});
+			newPanel.transform.Find("Replay").GetComponent<Button>().onClick.AddListener(() => {PlayGame(levelNumber);});
 			newPanel.transform.Find("OK").GetComponent<Button>().onClick.AddListener(() => {NextLevel();});
 
 			i++;
@@ -126,26 +126,26 @@ public class SFGameController : MonoBehaviour {
 		}
 	}
 
-	int OrbCount(int level1) {
+	int OrbCount(int levelNumber) {
 		int result = 0;
 		// Only direct children of the level root are counted.
-		foreach(Transform trans in levels[level1-1].transform) {
+		foreach(Transform trans in levels[levelNumber-1].transform) {
 			if(trans.tag == "Orb") result++;
 		}
 		return result;
 	}
 
-	int CubeCount(int level1) {
+	int CubeCount(int levelNumber) {
 		int result = 0;
-		foreach(Transform trans in levels[level1-1].transform) {
+		foreach(Transform trans in levels[levelNumber-1].transform) {
 			if(trans.tag == "Cube") result++;
 		}
 		return result;
 	}
 
-	int OrbCountCollected(int level1) {
+	int OrbCountCollected(int levelNumber) {
 		int result = 0;
-		foreach(Transform trans in levels[level1-1].transform) {
+		foreach(Transform trans in levels[levelNumber-1].transform) {
 			// A pickup counts as collected when its first child is scaled to zero, which
 			// SFPlayerControl does on touch.
 			if(trans.tag == "Orb" && trans.GetChild(0).localScale == Vector3.zero) result++;
@@ -153,9 +153,9 @@ public class SFGameController : MonoBehaviour {
 		return result;
 	}
 
-	int CubeCountCollected(int level1) {
+	int CubeCountCollected(int levelNumber) {
 		int result = 0;
-		foreach(Transform trans in levels[level1-1].transform) {
+		foreach(Transform trans in levels[levelNumber-1].transform) {
 			if(trans.tag == "Cube" && trans.GetChild(0).localScale == Vector3.zero) result++;
 		}
 		return result;
@@ -182,14 +182,14 @@ public class SFGameController : MonoBehaviour {
 			lvl.SetActive(false);
 		}
 		levels[level-1].SetActive(true);
-		foreach(GameObject trbo in GameObject.FindGameObjectsWithTag("Turbo")) {
-			trbo.transform.GetChild(0).localScale = Vector3.one;
+		foreach(GameObject pickup in GameObject.FindGameObjectsWithTag("Turbo")) {
+			pickup.transform.GetChild(0).localScale = Vector3.one;
 		}
-		foreach(GameObject trbo in GameObject.FindGameObjectsWithTag("Orb")) {
-			trbo.transform.GetChild(0).localScale = Vector3.one;
+		foreach(GameObject pickup in GameObject.FindGameObjectsWithTag("Orb")) {
+			pickup.transform.GetChild(0).localScale = Vector3.one;
 		}
-		foreach(GameObject trbo in GameObject.FindGameObjectsWithTag("Cube")) {
-			trbo.transform.GetChild(0).localScale = Vector3.one;
+		foreach(GameObject pickup in GameObject.FindGameObjectsWithTag("Cube")) {
+			pickup.transform.GetChild(0).localScale = Vector3.one;
 		}
 		pc.gameObject.SetActive(true);
 		Vector3 startPos = levels[level-1].transform.Find("StartPosition").position;
@@ -318,10 +318,10 @@ public class SFGameController : MonoBehaviour {
 		sound.GetComponent<AudioSource> ().Play ();
 	}
 
-	public void PlayGame(int level1)
+	public void PlayGame(int levelNumber)
 	{
-		Debug.Log (level1);
-		level = level1;
+		Debug.Log (levelNumber);
+		level = levelNumber;
 		// A fresh play clears the checkpoint and the timer. Respawns through EndGame keep both.
 		resetPoint = "";
 		runTimer = 0;

@@ -77,11 +77,11 @@ namespace BuggyDrift
             {
                 for (int i = 0; i < tracks.Length; i++)
                 {
-                    Button tempButton = MenuGUI.transform.Find("ScrollPanel/LevelsPanel").GetChild(i).GetComponent<Button>();
+                    Button trackButton = MenuGUI.transform.Find("ScrollPanel/LevelsPanel").GetChild(i).GetComponent<Button>();
                     // Button i is enabled when i is at most the saved value plus 2. With nothing
                     // saved (0), buttons 0 to 2 are open. LevelsPanel needs at least tracks.Length
                     // children.
-                    tempButton.interactable = PlayerPrefs.GetInt("DriftLevelComplete") + 2 >= i;
+                    trackButton.interactable = PlayerPrefs.GetInt("DriftLevelComplete") + 2 >= i;
                 }
             }
         }

@@ -557,8 +557,8 @@ namespace BuggyDrift {
                             // Random.Range with ints excludes the maximum, so this picks
                             // Explosive1 or Explosive2.
                             gc.PlaySound("Explosive" + Random.Range(1, 3));
-                            GameObject tempExplosion = Instantiate(explosionPrefab, col.transform.position, Quaternion.Euler(Vector3.zero));
-                            Destroy(tempExplosion, 3);
+                            GameObject explosion = Instantiate(explosionPrefab, col.transform.position, Quaternion.Euler(Vector3.zero));
+                            Destroy(explosion, 3);
                             // The distance is checked when the mine goes off, not when it was
                             // triggered, so driving more than mineDistance away within mineTimer
                             // avoids the crash.
